@@ -1,0 +1,106 @@
+using UnityEngine;
+using System.Collections;
+
+public class EnemyE : MonoBehaviour {
+	public int score = 1;
+	int stayCount = 0;
+	float waterdrag = 2;
+
+	Sound sound;
+		public string badTarget = "bad01";
+	GameObject player;
+	Vector3 dir = Vector3.zero;
+
+	public void OnCollisionEnter(Collision collision)
+	{	
+		stayCount = 0;
+		switch(collision.gameObject.tag)
+		{
+			case "block":
+				dir = Vector3.Reflect(dir,collision.contacts[0].normal);
+				break;
+			case "damage":
+				ObjectCacheModule.OCDestroy(gameObject);
+				break;
+			case "shot":
+				sound.PlaySE("enemyDead1");
+				ObjectCacheModule.OCDestroy(gameObject);
+				break;
+		}
+	}
+
+	public void OnCollisionStay(Collision collision)
+	{
+		switch(collision.gameObject.tag)
+		{
+			case "block":
+				stayCount++;
+				if(stayCount > 1000)
+					ObjectCacheModule.OCDestroy(gameObject);
+				break;
+			case "enemy":
+				dir += (collision.gameObject.transform.position - transform.position) * 100;
+				break;
+		}
+	}
+
+	public void OnTriggerEnter(Collider other)
+	{
+		switch(other.gameObject.tag)
+		{
+			case "shot":
+				sound.PlaySE("enemyDead1");
+				ObjectCacheModule.OCDestroy(gameObject);
+				break;
+		}
+	}
+
+	public void OnTriggerStay(Collider other)
+	{
+		switch(other.gameObject.tag)
+		{
+			case "water":
+				waterdrag = 6;
+				break;
+		}
+	}
+
+	public IEnumerator Move1()
+	{
+		while(true){
+			Vector3 dir = new Vector3(Random.Range(-1000f,1000f), Random.Range(-1000f,1000f),0);
+			constantForce.relativeForce = dir;
+			yield return new WaitForSeconds(Random.Range(3f,6f));
+		}
+	}
+
+	public void Marunomi()
+	{
+		ObjectCacheModule.OCDestroy(gameObject);
+	}
+
+	public void Awake()
+	{
+		sound = GameObject.FindWithTag("sound").GetComponent<Sound>();
+		player = GameObject.FindGameObjectWithTag("Player");
+	}
+
+	public void Start()
+	{
+		StopCoroutine("Move1");
+		transform.position = new Vector3(transform.position.x, transform.position.y, 2);
+		rigidbody.velocity = Vector3.zero;
+		stayCount = 0;
+		StartCoroutine("Move1");
+	}
+
+	public void FixedUpdate () {
+		rigidbody.drag = waterdrag;
+		waterdrag = 2;
+	}
+
+	public void SetBadTarget()
+	{
+		Status.badTarget = badTarget;
+	}
+}

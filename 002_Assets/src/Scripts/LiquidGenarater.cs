@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class LiquidGenarater : MonoBehaviour {
+	public float freq = 1;
+	public float initwait = 1;
+	public int maxnum = 100;
+	float localtimer;
+	int num = 0;
+
+	public Vector3 dir = Vector3.up;
+	public GameObject[] enemy;
+
+	Vector3 offsetPos;
+
+	public bool Fstart = false;
+
+	public void OnTriggerEnter(Collider other)	
+	{
+		GameObject g = other.gameObject;
+		if(g.tag == "Player")
+		{	
+			Fstart = true;
+		}
+	}
+
+	public void Start () {
+		offsetPos = transform.position + new Vector3(16,16,0);
+
+	}
+	
+	public void Update () {
+		if(!Fstart) return;
+
+		localtimer += Time.deltaTime;
+		
+		if(localtimer > freq)
+		{
+			ObjectCacheModule.OCInstantiate(enemy[Random.Range(0,enemy.Length)],offsetPos,Quaternion.identity);
+			localtimer = 0;
+			
+			num++;
+			if(num > maxnum)
+			{
+				Destroy(gameObject);
+			}
+		}
+	}
+}
