@@ -266,6 +266,7 @@ public class PlayerController : MonoBehaviour
 		exSP = GetComponent<exSprite>();
 		exSA = GetComponent<exSpriteAnimation>();
 		sound = GameObject.FindWithTag("sound").GetComponent<Sound>();
+		shotmode = Status.shotmode;
 	}
 	
 	// Update is called once per frame

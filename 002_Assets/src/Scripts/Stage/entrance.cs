@@ -64,7 +64,7 @@ public class DoorClear : MonoBehaviour
 		}
 	}
 
-	public System.Collections.Generic.IEnumerable<object> PlayerUp()
+	public IEnumerator PlayerUp()
 	{
 		while (true)
 		{
