@@ -493,6 +493,7 @@ namespace UnityEngine {
 			Play();
 		}
 		public void Stop() {
+			if (isPlaying) Host.Report("Stop " + clip?.name);
 			isPlaying = false;
 		}
 	}
