@@ -97,10 +97,12 @@ public static class Scenes {
 		GameObject hp = Inactive("hudhp");
 		hp.AddComponent<HudHp>().lifeiconsrc = Prefab<Lifeicon>("lifeicon");
 		Sprite(hp.GetComponent<HudHp>().lifeiconsrc, "life0", "life1", "life2", "life3", "life4", "lifeE");
+		hp.transform.parent = camera.transform;
 		hp.active = true;
 		GameObject timer = Inactive("hudtimer");
 		timer.AddComponent<exSpriteFont>();
 		timer.AddComponent<HudTimer>();
+		timer.transform.parent = camera.transform;
 		timer.active = true;
 		GameObject door = Inactive("door", "door");
 		door.transform.position = new Vector3(1200, 400, 0);

@@ -4,12 +4,16 @@ using Xunit;
 // Doors, moving platforms and the character-controller player.
 public class TrapTests : GameTest {
 	[Fact]
-	public void BossDoorAndClearDoorPlayTheirJingleAndLoadTheirScene() {
+	public void ShutterOpensAndBossAndClearDoorsPlayTheirJingleAndLoadTheirScene() {
 		Scenes.Sound();
 		PlayerController player = Scenes.Player(new Vector3(800, 400, 0));
 		DoorBoss boss = Thing("door", "doorboss").AddComponent<DoorBoss>();
 		boss.clearJingle = Host.Prefab("jingle");
+		GameObject shutter = Thing("shutter", "shutter");
+		shutter.AddComponent<Shutter>();
+		Host.Trigger(player.gameObject, shutter);
 		Host.Step();
+		Assert.False(shutter);
 		Host.Trigger(player.gameObject, boss.gameObject);
 		Assert.Contains(Tagged("Untagged"), go => go.name == "jingle(Clone)");
 		Input.SetButton("Jump", true);
