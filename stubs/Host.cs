@@ -26,7 +26,7 @@ namespace UnityEngine {
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
 		public static readonly List<string> log = new List<string>();
-		public static int frameCount { get; private set; }
+		static int frameCount;
 
 		// シーンの外に作るプレハブ：Awake も Start もされない
 		public static GameObject Prefab(string name) {
@@ -99,7 +99,7 @@ namespace UnityEngine {
 		}
 		static void CallAll(string methodName) {
 			foreach (MonoBehaviour b in Behaviours()) {
-				if (b.started && b.gameObject.active && !b.destroyed) Invoke(b, methodName);
+				if (b.started && b.gameObject.active) Invoke(b, methodName);
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace UnityEngine {
 		// IEnumerator を返すメソッドはコルーチンとして始める
 		static bool Invoke(MonoBehaviour b, string methodName, bool hasValue = false, object value = null) {
 			if (!Call(b, methodName, hasValue, value, out object result)) return false;
-			if (result is IEnumerator routine) Run(b, routine, null);
+			if (result is IEnumerator routine) Begin(b, routine, null);
 			return true;
 		}
 
@@ -155,7 +155,7 @@ namespace UnityEngine {
 		}
 
 		// 最初の yield まですぐに進める
-		internal static void Run(MonoBehaviour owner, IEnumerator routine, string name) {
+		internal static void Begin(MonoBehaviour owner, IEnumerator routine, string name) {
 			Coroutine c = new Coroutine { owner = owner, routine = routine, name = name };
 			routines.Add(c);
 			Advance(c);

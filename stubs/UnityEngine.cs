@@ -139,15 +139,15 @@ namespace UnityEngine {
 		internal bool started;
 
 		public void StartCoroutine(IEnumerator routine) {
-			Host.Run(this, routine, null);
+			Host.Begin(this, routine, null);
 		}
 		public void StartCoroutine(string methodName) {
 			Host.Call(this, methodName, false, null, out object routine);
-			Host.Run(this, (IEnumerator)routine, methodName);
+			Host.Begin(this, (IEnumerator)routine, methodName);
 		}
 		public void StartCoroutine(string methodName, object value) {
 			Host.Call(this, methodName, true, value, out object routine);
-			Host.Run(this, (IEnumerator)routine, methodName);
+			Host.Begin(this, (IEnumerator)routine, methodName);
 		}
 		public void StopCoroutine(string methodName) {
 			Host.StopCoroutines(gameObject, this, methodName);
@@ -399,7 +399,7 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
+		FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotation = 112
 	}
 
 	// AddForce は速度を変えるだけ：物理は動かない
@@ -454,7 +454,7 @@ namespace UnityEngine {
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0, Above = 2 }
 
 	public sealed class ControllerColliderHit {
 		public GameObject gameObject;
