@@ -93,6 +93,7 @@ public class EnemyTests : GameTest {
 			Assert.Equal(mode == 1, liquid.active);
 		}
 		Assert.Equal(2, Count("Play gas"));
+		Assert.Equal(Vector2.one, Spawn<Liquid>("l").GetComponent<exSprite>().scale);
 	}
 
 	[Fact]
@@ -181,11 +182,14 @@ public class EnemyTests : GameTest {
 		bossManager.bgm.GetComponent<AudioSource>().clip = new AudioClip("bossbgm");
 		bossManager.bossdeadSe = Host.Prefab("deadse");
 		bossManager.exitroot = new GameObject("exit");
+		new GameObject("block").AddComponent<Exitblock>().transform.parent = bossManager.exitroot.transform;
 		manager.active = true;
 		GameObject go = Scenes.Inactive("boss");
 		Boss3 boss = go.AddComponent<Boss3>();
 		boss.manager = manager;
-		boss.boss1eye = new GameObject("eye");
+		boss.boss1eye = Thing("eye", "bosshit");
+		boss.boss1eye.AddComponent<exSpriteAnimation>().defaultAnimation = "eye";
+		boss.boss1eye.AddComponent<Boss1eye>().boss = go;
 		GameObject enemy = Scenes.Enemy<EnemyCBoss2>("e2"), warm = Host.Prefab("warm");
 		GameObject[] parts = Enumerable.Range(0, 4).Select(i => {
 			GameObject part = new GameObject("part" + i);
@@ -209,14 +213,14 @@ public class EnemyTests : GameTest {
 		foreach (int mode in new[] { 0, 1 }) {
 			Fresh();
 			Status.gameMode = mode;
-			Boss();
+			Boss3 boss = Boss();
 			Host.Run(2.9f);
 			Assert.Empty(Tagged("enemy"));
 			Assert.Equal("bossbgm", Tagged("bgm").Single().name.Replace("(Clone)", ""));
 			Host.Run(2.2f);
 			Assert.Equal(mode == 0 ? 60 : 100, Tagged("enemy").Length);
 			Host.Run(1.2f);
-			Assert.Equal(1, Count("SendMessage OpenEye has no receiver!"));
+			Assert.Equal("eye", boss.boss1eye.GetComponent<exSpriteAnimation>().playing);
 			Assert.Equal(2, Tagged("Untagged").Count(go => go.name == "warm(Clone)"));
 		}
 	}
@@ -225,29 +229,31 @@ public class EnemyTests : GameTest {
 	public void BossTakesHitsThenDiesAndOpensTheExit() {
 		Boss3 boss = Boss();
 		Host.Step();
-		GameObject enemy = Spawn<EnemyCBoss2>("e2");
-		boss.gameObject.SendMessage("Hit", 1);
-		boss.gameObject.SendMessage("Hit", 1);
-		Assert.Equal(9, Status.bosslife);
+		GameObject enemy = Spawn<EnemyCBoss2>("e2"), eye = boss.boss1eye, shot = Thing("shot", "shot");
+		Host.Trigger(eye, shot);
+		Host.Run(6.1f);
+		Host.Trigger(eye, shot);
+		Assert.Equal(7, boss.life);
+		Host.Collide(eye, shot, Vector3.up);
+		Assert.Equal(7, Status.bosslife);
 		Assert.Equal(new Color(0.5f, 1, 0.5f, 0.5f), boss.boss1pL.GetComponent<exSprite>().color);
-		Host.Run(0.5f);
-		boss.gameObject.SendMessage("Hit", 3);
-		Assert.Equal(6, Status.bosslife);
 		Assert.Equal(8, boss.transform.position.x);
-		Host.Run(0.5f);
-		Assert.Equal(1, Count("Play bossdamage"));
-		Assert.Equal(1, Count("Play bosseye"));
-		boss.gameObject.SendMessage("Hit", 10);
+		for (int i = 0; i < 3; i++) {
+			Host.Run(0.5f);
+			Host.Collide(eye, shot, Vector3.up);
+		}
+		Assert.Equal(3, Count("Play bosseye"));
 		Assert.Equal(0, Status.bosslife);
 		Assert.False(Status.Fbossliving);
 		Assert.True(Status.FclearStage);
+		Assert.InRange(Status.totalTime, 7.5f, 7.7f);
 		Assert.False(enemy.active);
-		Assert.Equal(1, Count("BroadcastMessage Move has no receiver!"));
 		Assert.Contains(Tagged("Untagged"), go => go.name == "deadse(Clone)");
 		Host.Run(2);
 		Assert.Empty(Tagged("bgm"));
 		Assert.InRange(boss.boss1pL.GetComponent<exSprite>().color.a, 0.4f, 0.6f);
-		Host.Run(2.2f);
+		Host.Run(2.7f);
 		Assert.False(boss);
+		Assert.Equal(96, Tagged("Untagged").Single(go => go.name == "block").transform.position.x);
 	}
 }

@@ -190,8 +190,11 @@ public class PlayerTests : GameTest {
 			Host.Trigger(core, Thing("wall", "block"), "Stay");
 			Assert.Equal(mode == 0 ? 29 : 24, Status.hp);
 			Host.Run(2.5f);
+			Status.hp = 20;
 			Host.Trigger(core, Thing("gas", "gas"));
-			Assert.Equal(mode == 0 ? 28 : 23, Status.hp);
+			Assert.Equal(19, Status.hp);
+			Host.Step();
+			Assert.Equal("playerR1", player.GetComponent<exSpriteAnimation>().playing);
 		}
 	}
 }

@@ -302,8 +302,8 @@ public class PlayerController : MonoBehaviour
 			playerRName = Status.playerRName;
 			playerSName = Status.playerSName;
 			if(Fmarunomi>1)exSA.Play(Status.GetMarunomiAnim(currentMarunomi));
-			else if(Fjump) exSA.Play(playerSName);
-			else exSA.Play(playerRName);
+			else if(Fjump) exSA.Play(playerRName);
+			else exSA.Play(playerSName);
 		}
 		
 		rigidbody.drag = waterdrag;

@@ -52,6 +52,8 @@ public class Liquid : MonoBehaviour {
 
 	public void Start () {
 		Fdead = false;
+		exSP.scale = new Vector2(1, exSP.scale.y);
+		exSP.scale = new Vector2(exSP.scale.x, 1);
 		StopAllCoroutines();
 	}
 
