@@ -489,8 +489,10 @@ namespace UnityEngine {
 			isPlaying = true;
 			Host.Report("Play " + clip?.name);
 		}
+		// delay は 44100 Hz のサンプル数
 		public void Play(ulong delay) {
-			Play();
+			isPlaying = true;
+			Host.Report("Play " + clip?.name + " after " + delay / 44100f + " s");
 		}
 		public void Stop() {
 			if (isPlaying) Host.Report("Stop " + clip?.name);

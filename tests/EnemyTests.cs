@@ -139,7 +139,7 @@ public class EnemyTests : GameTest {
 	public void SpawnerMakesEnemiesEveryFreqUntilMaxnumThenIsGone() {
 		Scenes.Sound();
 		EnemyGenarater spawner = Thing("spawner", "Untagged", 100, 100).AddComponent<EnemyGenarater>();
-		spawner.maxnum = 2;
+		spawner.maxnum = 3;
 		spawner.enemy = new[] { Scenes.Enemy<EnemyA>("a") };
 		Host.Run(1.95f);
 		Assert.Empty(Tagged("enemy"));

@@ -115,10 +115,14 @@ public class HudTests : GameTest {
 		Assert.Equal(0, Count("Play stage"));
 		Host.Run(0.2f);
 		Assert.Equal(1, Count("Play stage"));
+		sound.PlayBGM("stage", 0);
+		Host.Step();
+		Assert.Equal("Play stage", Host.log.Last());
+		Tagged("Untagged").Select(go => go.GetComponent<AudioSource>()?.clip).Single(c => c?.name == "intro").length = 2;
 		sound.PlayBGMwithIntro("intro", "boss", 0);
 		sound.StopBGM(0.1f);
 		Host.Step();
-		Assert.Equal(new[] { "Stop stage", "Play intro", "Play boss" }, Host.log.Skip(Host.log.Count - 3));
+		Assert.Equal(new[] { "Stop stage", "Play intro", "Play boss after 2 s" }, Host.log.Skip(Host.log.Count - 3));
 		Host.Run(0.2f);
 		Assert.Equal("Stop boss", Host.log.Last());
 	}

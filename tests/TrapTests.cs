@@ -87,6 +87,9 @@ public class TrapTests : GameTest {
 		Host.Step();
 		Assert.Equal(100 / 60f, go.transform.position.x, 3);
 		Assert.Equal(0.95f, go.transform.position.y, 3);
+		cc.isGrounded = false;
+		Host.Step(1 / 30f);
+		Assert.Equal(2.75f, go.transform.position.y, 3);
 		GameObject block = Thing("block", "movingblock");
 		go.SendMessage("OnControllerColliderHit", new ControllerColliderHit { gameObject = block, normal = Vector3.up });
 		Assert.Same(block.transform, go.transform.parent);

@@ -12,20 +12,22 @@ public static class DataTable {
 		return index;
 	} 
 	static public string NextStage(string name) {
-		int index = stageName.IndexOf(name);
+		List table = Status.gameMode==0 ? stageEasyName : stageName;
+		int index = table.IndexOf(name);
 		if (index==-1) index=0;
 		index = index +1;
-		if (index>50) index=50;
+		if (index>table.Count-1) index=table.Count-1;
 		if (index<1) index=1;
-		return (string)stageName[index];
+		return (string)table[index];
 	} 
 	static public string PreviousStage(string name) {
-		int index = stageName.IndexOf(name);
+		List table = Status.gameMode==0 ? stageEasyName : stageName;
+		int index = table.IndexOf(name);
 		if (index==-1) index=0;
 		index = index -1;
-		if (index>50) index=50;
+		if (index>table.Count-1) index=table.Count-1;
 		if (index<1) index=1;
-		return (string)stageName[index];
+		return (string)table[index];
 	}
 	static public bool IsStage(string name) {
 		if (Status.gameMode==0)

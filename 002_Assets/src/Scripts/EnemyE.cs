@@ -68,7 +68,7 @@ public class EnemyE : MonoBehaviour {
 	public IEnumerator Move1()
 	{
 		while(true){
-			Vector3 dir = new Vector3(Random.Range(-1000f,1000f), Random.Range(-1000f,1000f),0);
+			dir = new Vector3(Random.Range(-1000f,1000f), Random.Range(-1000f,1000f),0);
 			constantForce.relativeForce = dir;
 			yield return new WaitForSeconds(Random.Range(3f,6f));
 		}
@@ -96,6 +96,7 @@ public class EnemyE : MonoBehaviour {
 
 	public void FixedUpdate () {
 		rigidbody.drag = waterdrag;
+		constantForce.relativeForce = dir;
 		waterdrag = 2;
 	}
 

@@ -26,7 +26,7 @@ public class EnemyGenarater : MonoBehaviour {
 			localtimer = 0;
 			
 			num++;
-			if(num > maxnum)
+			if(num >= maxnum)
 			{
 				Destroy(gameObject);
 			}

@@ -25,7 +25,7 @@ public class GasGenarater : MonoBehaviour {
 			localtimer = 0;
 			
 			num++;
-			if(num > maxnum)
+			if(num >= maxnum)
 			{
 				Destroy(gameObject);
 			}

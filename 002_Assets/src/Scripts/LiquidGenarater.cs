@@ -39,7 +39,7 @@ public class LiquidGenarater : MonoBehaviour {
 			localtimer = 0;
 			
 			num++;
-			if(num > maxnum)
+			if(num >= maxnum)
 			{
 				Destroy(gameObject);
 			}

@@ -29,7 +29,7 @@ public class EventMan : MonoBehaviour{
 		message=GameObject.FindWithTag("message").GetComponent<Message>();
 		picture=GameObject.FindWithTag("picture").GetComponent<Picture>();
 		ev=eventsrc.text.Split('\n');
-		maxline=ev.Length-1;
+		maxline=ev.Length;
 		for (int i=0;i<ev.Length;i++){
 			string d=ev[i];
 			labelIndex[d]=i;
@@ -89,7 +89,7 @@ public class EventMan : MonoBehaviour{
 				picture.Load(v[0],int.Parse(v[1]),time);
 				continue;
 			}
-			if (t.Contains("!")){
+			if (t.IndexOf("!")==0){
 				Instantiate(eventObj[int.Parse(t.Substring(1))],transform.position,Quaternion.identity);
 				continue;
 			}

@@ -23,7 +23,7 @@ public class PlayerControllerCC2 : MonoBehaviour{
 				dy=1f;
 			}
 		}else{
-			if (Input.GetButtonUp("Jump")&&(dy>1f)) dy*=0.2f;
+			if (Input.GetButtonUp("Jump")&&(dy>0)) dy*=0.2f;
 			if ((cc.collisionFlags&CollisionFlags.Above)!=0){ // 上が何かにあたっていたら
 				if (dy>0)dy*=-1f; // 投げ出しジャンプ
 			}
@@ -32,6 +32,6 @@ public class PlayerControllerCC2 : MonoBehaviour{
 		}
 		
 		transform.parent=null;
-		cc.Move(new Vector3(dx,dy,0));
+		cc.Move(new Vector3(dx,dy*60*Time.deltaTime,0)); // dy は 60fps の 1 フレームあたり
 	}
 }

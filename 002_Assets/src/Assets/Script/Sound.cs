@@ -47,8 +47,8 @@ public class Sound : MonoBehaviour{
 	}
 	public IEnumerator _PlayBGM(string name,float d){
 		yield return new WaitForSeconds(d);
-		if (currentBGM>=0) bgmAudioSourceTable[currentBGM].Stop();
 		int idx=(int)bgmIndex[name];
+		if (currentBGM>=0&&currentBGM!=idx) bgmAudioSourceTable[currentBGM].Stop();
 		if (currentBGM!=idx){
 			currentBGM=idx;
 			bgmAudioSourceTable[idx].Play();
@@ -63,10 +63,11 @@ public class Sound : MonoBehaviour{
 		int idx=(int)bgmIndex[intro];
 		bgmAudioSourceTable[idx].loop=false;
 		bgmAudioSourceTable[idx].Play();
+		AudioClip introClip=bgmAudioSourceTable[idx].clip;
 		idx=(int)bgmIndex[name];
 		currentBGM=idx;
 		AudioSource aus=bgmAudioSourceTable[idx];
-		aus.Play((ulong)(aus.clip.frequency*aus.clip.length));
+		aus.Play((ulong)(introClip.frequency*introClip.length));
 	}
 	public void PlayBGMwithIntro(string intro,string name,float d){
 		StartCoroutine(_PlayBGMwithIntro(intro,name,d));

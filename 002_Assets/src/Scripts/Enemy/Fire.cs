@@ -85,7 +85,7 @@ public class FmagmaGenarater : MonoBehaviour
 			ObjectCacheModule.OCInstantiate(enemy[Random.Range(0, enemy.Length)], offsetPos + dir * 16 + a, Quaternion.identity);
 			localtimer = 0;
 			num++;
-			if (num > maxnum) Destroy(gameObject);
+			if (num >= maxnum) Destroy(gameObject);
 		}
 	}
 }
