@@ -48,8 +48,8 @@ public class Sound : MonoBehaviour{
 	public IEnumerator _PlayBGM(string name,float d){
 		yield return new WaitForSeconds(d);
 		int idx=(int)bgmIndex[name];
-		if (currentBGM>=0&&currentBGM!=idx) bgmAudioSourceTable[currentBGM].Stop();
 		if (currentBGM!=idx){
+			if (currentBGM>=0) bgmAudioSourceTable[currentBGM].Stop();
 			currentBGM=idx;
 			bgmAudioSourceTable[idx].Play();
 		}
