@@ -351,7 +351,7 @@ public class PlayerController : MonoBehaviour
 				Vector3 idrev = inputDir;
 				GameObject obj = null;
 				if (shotmode == "shotM"){
-					obj = (GameObject)ObjectCacheModule.OCInstantiate(
+					obj = ObjectCacheModule.OCInstantiate(
 					shotM , transform.position + idrev * 16 ,Quaternion.identity);
 					obj.GetComponent<ShotMController>().dir = idrev * 500;
 					shotTimer = 0.3f;
@@ -361,7 +361,7 @@ public class PlayerController : MonoBehaviour
 					rigidbody.AddForce(-idrev * 20000);
 					sound.PlaySE("shot1");
 				}else if (shotmode == "shotB"){
-					obj = (GameObject)ObjectCacheModule.OCInstantiate(
+					obj = ObjectCacheModule.OCInstantiate(
 					shotB , transform.position + idrev * 32 ,Quaternion.identity);
 					obj.GetComponent<ShotBController>().dir = idrev * 350;
 					shotTimer = 0.6f;
@@ -371,10 +371,10 @@ public class PlayerController : MonoBehaviour
 					rigidbody.AddForce(-idrev * 28000);
 					sound.PlaySE("shot1");
 				}else if (shotmode == "shotT"){
-					obj = (GameObject)ObjectCacheModule.OCInstantiate(
+					obj = ObjectCacheModule.OCInstantiate(
 					shotM , transform.position ,Quaternion.identity);
 					obj.GetComponent<ShotMController>().dir = idrev * 500;
-					obj = (GameObject)ObjectCacheModule.OCInstantiate(
+					obj = ObjectCacheModule.OCInstantiate(
 					shotT , transform.position ,Quaternion.identity);
 					obj.GetComponent<ShotMController>().dir = -idrev * 500;
 					shotTimer = 0.3f;
@@ -384,7 +384,7 @@ public class PlayerController : MonoBehaviour
 					rigidbody.AddForce(-idrev * 15000);
 					sound.PlaySE("shot1");
 				}else if (shotmode == "shotR"){
-					obj = (GameObject)ObjectCacheModule.OCInstantiate(
+					obj = ObjectCacheModule.OCInstantiate(
 					shotR , transform.position  + idrev * 16 ,Quaternion.identity);
 					obj.GetComponent<ShotRController>().dir = idrev * 400;
 					shotTimer = 0.3f;

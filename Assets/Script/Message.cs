@@ -40,7 +40,7 @@ public class Message : MonoBehaviour{
 		char c;
 		string _t=string.Empty;
 		while (true){
-			_t=t.Clone() as string;
+			_t=t;
 			t=t.Replace("\\n","\n");
 			if (t==_t) break;
 		}

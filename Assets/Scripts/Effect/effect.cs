@@ -3,9 +3,8 @@ using UnityEngine;
 
 public class Iconpop : MonoBehaviour
 {
-	private float a;
+	private float a = 1f;
 	private exSprite exSP;
-	public Iconpop() => a = 1f;
 	public void Start()
 	{
 		exSP = GetComponent<exSprite>();

@@ -38,7 +38,7 @@ public class Fire : MonoBehaviour
 
 	public void Update()
 	{
-		r = (float)(r - (float)100 * Time.deltaTime);
+		r -= 100 * Time.deltaTime;
 		transform.rotation = Quaternion.Euler(0, 0, r);
 	}
 }
@@ -46,9 +46,8 @@ public class Fire : MonoBehaviour
 public class Fmagma : MonoBehaviour
 {
 	public GameObject enemy;
-	private Vector3 f;
+	private Vector3 f = Vector3.zero;
 	private GameObject player;
-	public Fmagma() => f = Vector3.zero;
 	public void OnCollisionStay(Collision collision)
 	{
 		if (collision.gameObject.tag == "bmagma") f += collision.gameObject.transform.position - transform.position;
@@ -144,14 +143,12 @@ public class Turara : MonoBehaviour
 	private bool Ffalling;
 	public void OnCollisionEnter(Collision collision)
 	{
-		Turara temp = this;
-		temp.Dead();
+		Dead();
 	}
 
 	public void OnTriggerEnter(Collider other)
 	{
-		Turara temp = this;
-		if (other.gameObject.tag == "shot") temp.Dead();
+		if (other.gameObject.tag == "shot") Dead();
 	}
 
 	public void Start() => rigidbody.Sleep();
