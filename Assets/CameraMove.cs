@@ -25,24 +25,24 @@ public class CameraMove : MonoBehaviour {
 	// Update is called once per frame
 	public void LateUpdate () {
 		Vector3 camerapos = transform.position;
-		Vector3 vol = player.transform.position;
+		Vector3 playerpos = player.transform.position;
 		float x = camerapos.x;
 		float y = camerapos.y;
-		if(vol.x - camerapos.x >= DX) {
+		if(playerpos.x - camerapos.x >= DX) {
 			Status.SetStandsideR(false);
-			x = vol.x-DX;
+			x = playerpos.x-DX;
 		}
-		else if(vol.x - camerapos.x <= -DX) {
+		else if(playerpos.x - camerapos.x <= -DX) {
 			Status.SetStandsideR(true);
-			x = vol.x+DX;
+			x = playerpos.x+DX;
 		}
 		if(x > W*32-640) x = W*32-640;
 		else if(x < 640) x = 640;
-		if(vol.y - camerapos.y >= DY) {
-			y = vol.y-DY;
+		if(playerpos.y - camerapos.y >= DY) {
+			y = playerpos.y-DY;
 		}
-		else if(vol.y - camerapos.y <= -DY) {
-			y = vol.y+DY;
+		else if(playerpos.y - camerapos.y <= -DY) {
+			y = playerpos.y+DY;
 		}
 		if(y > H*32-360) y = H*32-360;
 		else if(y < 360) y = 360;

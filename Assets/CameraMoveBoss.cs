@@ -23,8 +23,8 @@ public class CameraMoveBoss : MonoBehaviour {
 	// Update is called once per frame
 	public void LateUpdate () {
 		Vector3 camerapos = transform.position;
-		Vector3 vol = player.transform.position;
-		Vector3 kyori = vol - camerapos;
+		Vector3 playerpos = player.transform.position;
+		Vector3 kyori = playerpos - camerapos;
 		if(kyori.x >= DX) {
 			Status.SetStandsideR(false);
 		}

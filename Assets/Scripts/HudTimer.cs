@@ -12,8 +12,8 @@ public class HudTimer : MonoBehaviour {
 		int milliSec1 = Mathf.FloorToInt((timer - Mathf.Floor(timer)) * 100) % 100;
 		int sec = Mathf.FloorToInt(timer);
 		int sec1 = sec % 60;
-		int sec10 = (sec % 3600) / 60;
+		int min = (sec % 3600) / 60;
 
-		font.text = sec10.ToString("00")+":"+sec1.ToString("00")+":"+milliSec1.ToString("00");
+		font.text = min.ToString("00")+":"+sec1.ToString("00")+":"+milliSec1.ToString("00");
 	}
 }

@@ -70,9 +70,9 @@ public class Titlemenu : MonoBehaviour
 			index %= 5;
 			localtime = 0.2f;
 
-			foreach(GameObject i in btn)
+			foreach(GameObject b in btn)
 			{
-				i.GetComponent<exSpriteAnimation>().Stop();
+				b.GetComponent<exSpriteAnimation>().Stop();
 			}
 			btn[index].GetComponent<exSpriteAnimation>().PlayDefault();
 			sound.PlaySE("cursor");

@@ -79,9 +79,9 @@ public class FmagmaGenarater : MonoBehaviour
 		localtimer += Time.deltaTime;
 		if (localtimer > freq)
 		{
-			Vector3 a = Random.insideUnitSphere * 4;
-			a.z = 0;
-			ObjectCacheModule.OCInstantiate(enemy[Random.Range(0, enemy.Length)], offsetPos + dir * 16 + a, Quaternion.identity);
+			Vector3 offset = Random.insideUnitSphere * 4;
+			offset.z = 0;
+			ObjectCacheModule.OCInstantiate(enemy[Random.Range(0, enemy.Length)], offsetPos + dir * 16 + offset, Quaternion.identity);
 			localtimer = 0;
 			num++;
 			if (num >= maxnum) Destroy(gameObject);
